@@ -392,11 +392,12 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
         int m_beforeCurrentPoleType = 0;
         float m_GapNextMod = Random.Range(30f, 90f);
         float m_GapCurMod = 60f;
+        bool m_wavy;
         /// Manipulate next X
         {
             int _polevalue = m_listSpawnTuning[m_currentSpawnTuningCount % m_listSpawnTuning.Count];
             spawnObject.GetComponent<PoleObject>().Spawn(_polevalue, currentXIndex);
-            bool m_wavy = Random.Range(0, 100) > 50;
+            m_wavy = Random.Range(0, 100) > 50;
 
 
 

@@ -1,0 +1,12 @@
+public enum MTCHAR_STATES
+{
+    IDLE,
+    STEADY,
+    RUN,
+    RUNSTRAIGHT,
+    SWOOP,
+    SWOOPUP,
+    POOPRUN,
+    SUCCESS,
+    DIE
+}

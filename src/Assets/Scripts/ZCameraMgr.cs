@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ZCameraMgr : MonoBehaviour
+{
+	public static ZCameraMgr instance;
+
+	void Awake()
+	{
+		instance = this;
+	}
+}
