@@ -66,7 +66,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || f.IsInitOnly) continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
@@ -90,7 +90,7 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(CopyValue(item, map));
                 return copy;
             }
-            if (type.IsValueType || (type.IsSerializable && type.Namespace == null))
+            if (type.IsValueType || (type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace == null))
             {
                 object copy = type.IsValueType ? value : Activator.CreateInstance(type);
                 CopyFields(value, copy, map);
