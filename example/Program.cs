@@ -19,7 +19,9 @@ public static class Player
         while ((line = Console.ReadLine()) != null)
         {
             if (line.Trim().Length == 0) continue;
-            string answer = Execute(line);
+            string answer;
+            try { answer = Execute(line); }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException) { answer = "bad command: " + line; }
             if (answer.Length > 0) Console.WriteLine(answer);
             Console.WriteLine(Status());
         }

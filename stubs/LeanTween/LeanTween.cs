@@ -134,48 +134,36 @@ public static class LeanTween
         return tween;
     }
 
+    // The transform values that tweens act on.
+    static readonly (Func<Transform, Vector3> get, Action<Transform, Vector3> set)
+        Position = (t => t.position, (t, v) => t.position = v),
+        LocalPosition = (t => t.localPosition, (t, v) => t.localPosition = v),
+        LocalAngles = (t => t.localEulerAngles, (t, v) => t.localEulerAngles = v),
+        LocalScale = (t => t.localScale, (t, v) => t.localScale = v);
+
     // A tween from where the value stands when it starts to the target.
-    static LTDescr Value(GameObject obj, float time, Func<Vector3> get, Action<Vector3> set, Func<Vector3, Vector3> target)
+    static LTDescr Value(GameObject obj, float time, (Func<Transform, Vector3> get, Action<Transform, Vector3> set) value, Func<Vector3, Vector3> target)
     {
+        Transform t = obj.transform;
         Vector3 from = Vector3.zero, to = Vector3.zero;
-        return Add(obj, time, () => { from = get(); to = target(from); }, e => set(Vector3.LerpUnclamped(from, to, e)));
+        return Add(obj, time, () => { from = value.get(t); to = target(from); }, e => value.set(t, Vector3.LerpUnclamped(from, to, e)));
     }
 
-    public static LTDescr move(GameObject obj, Vector3 to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.position, v => t.position = v, _ => to);
-    }
+    public static LTDescr move(GameObject obj, Vector3 to, float time) { return Value(obj, time, Position, _ => to); }
 
-    public static LTDescr moveY(GameObject obj, float to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.position, v => t.position = v, p => new Vector3(p.x, to, p.z));
-    }
+    public static LTDescr moveY(GameObject obj, float to, float time) { return Value(obj, time, Position, p => new Vector3(p.x, to, p.z)); }
 
-    public static LTDescr moveLocal(GameObject obj, Vector3 to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.localPosition, v => t.localPosition = v, _ => to);
-    }
+    public static LTDescr moveLocal(GameObject obj, Vector3 to, float time) { return Value(obj, time, LocalPosition, _ => to); }
 
-    public static LTDescr moveLocalY(GameObject obj, float to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.localPosition, v => t.localPosition = v, p => new Vector3(p.x, to, p.z));
-    }
+    public static LTDescr moveLocalY(GameObject obj, float to, float time) { return Value(obj, time, LocalPosition, p => new Vector3(p.x, to, p.z)); }
 
-    public static LTDescr rotateZ(GameObject obj, float to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.localEulerAngles, v => t.localEulerAngles = v, a => new Vector3(a.x, a.y, to));
-    }
+    public static LTDescr rotateZ(GameObject obj, float to, float time) { return Value(obj, time, LocalAngles, a => new Vector3(a.x, a.y, to)); }
 
-    public static LTDescr rotateLocal(GameObject obj, Vector3 to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.localEulerAngles, v => t.localEulerAngles = v, _ => to);
-    }
+    public static LTDescr rotateLocal(GameObject obj, Vector3 to, float time) { return Value(obj, time, LocalAngles, _ => to); }
+
+    public static LTDescr scale(GameObject obj, Vector3 to, float time) { return Value(obj, time, LocalScale, _ => to); }
+
+    public static LTDescr scaleY(GameObject obj, float to, float time) { return Value(obj, time, LocalScale, s => new Vector3(s.x, to, s.z)); }
 
     // Adds the degrees about the axis; each repeat adds them again.
     public static LTDescr rotateAroundLocal(GameObject obj, Vector3 axis, float degrees, float time)
@@ -194,18 +182,6 @@ public static class LeanTween
     public static LTDescr rotateAround(GameObject obj, Vector3 axis, float degrees, float time)
     {
         return rotateAroundLocal(obj, axis, degrees, time);
-    }
-
-    public static LTDescr scale(GameObject obj, Vector3 to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.localScale, v => t.localScale = v, _ => to);
-    }
-
-    public static LTDescr scaleY(GameObject obj, float to, float time)
-    {
-        Transform t = obj.transform;
-        return Value(obj, time, () => t.localScale, v => t.localScale = v, s => new Vector3(s.x, to, s.z));
     }
 
     // Acts on the SpriteRenderer, else the Renderer's material, else the UI Image.
