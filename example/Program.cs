@@ -96,8 +96,10 @@ public static class Player
     {
         GameObject first = Find(objectName);
         if (first == null) return "no object " + objectName;
-        GameObject second = GameObject.FindGameObjectsWithTag(other)
-            .OrderBy(go => Distance(go.transform.position, first.transform.position)).FirstOrDefault() ?? Find(other);
+        GameObject[] candidates = GameObject.FindGameObjectsWithTag(other);
+        if (candidates.Length == 0)
+            candidates = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == other).Select(t => t.gameObject).ToArray();
+        GameObject second = candidates.OrderBy(go => Distance(go.transform.position, first.transform.position)).FirstOrDefault();
         if (second == null) return "no object " + other;
         if (trigger)
         {

@@ -112,11 +112,18 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
+            T[] found = FindObjectsOfType<T>();
+            return found.Length == 0 ? null : found[0];
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
             foreach (GameObject go in Scene.All())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.m_components)
-                        if (c is T found) return found;
-            return null;
+                        if (c is T t) found.Add(t);
+            return found.ToArray();
         }
     }
 
