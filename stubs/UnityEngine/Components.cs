@@ -47,14 +47,9 @@ namespace UnityEngine
     {
         public float pitch = 1f;
         public AudioClip lastClip { get; private set; }
-        public int playCount { get; private set; }
 
         // This machine has no sound device: the last clip and its pitch are kept.
-        public void PlayOneShot(AudioClip clip)
-        {
-            lastClip = clip;
-            playCount++;
-        }
+        public void PlayOneShot(AudioClip clip) { lastClip = clip; }
     }
 
     public class Renderer : Component
@@ -215,7 +210,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
     }
 
     public class BoxCollider2D : Collider2D { }

@@ -22,7 +22,6 @@ namespace UnityEngine
         internal string m_methodName;
         internal object m_wait;
         internal float m_resumeAt;
-        internal int m_yieldedInPhase;
         internal int m_yieldedInFrame;
     }
 
@@ -102,7 +101,6 @@ namespace UnityEngine
                 return;
             }
             co.m_wait = co.m_routine.Current;
-            co.m_yieldedInPhase = Host.s_phase;
             co.m_yieldedInFrame = Host.s_frame;
             if (co.m_wait is WaitForSeconds w) co.m_resumeAt = Time.time + w.m_seconds;
         }
@@ -112,7 +110,7 @@ namespace UnityEngine
         {
             foreach (Coroutine co in m_coroutines.ToArray())
             {
-                if (!m_coroutines.Contains(co) || co.m_yieldedInPhase == Host.s_phase) continue;
+                if (!m_coroutines.Contains(co)) continue;
                 bool ready = co.m_wait is WaitForEndOfFrame ? endOfFrame
                     : co.m_wait is WaitForSeconds ? !endOfFrame && Time.time >= co.m_resumeAt
                     : !endOfFrame && co.m_yieldedInFrame < Host.s_frame;
@@ -124,7 +122,6 @@ namespace UnityEngine
     // Host calls that Unity does not have: the example and the tests play Unity's part with them.
     public static class Host
     {
-        internal static int s_phase;
         internal static int s_frame;
 
         // Runs one frame of the player loop: Start, FixedUpdate and physics, Update, coroutines, end of frame.
@@ -134,7 +131,12 @@ namespace UnityEngine
             Time.time += deltaTime;
             s_frame++;
             Input.NextFrame();
-            List<MonoBehaviour> scripts = Scripts();
+            var scripts = new List<MonoBehaviour>();
+            var bodies = new List<Rigidbody2D>();
+            foreach (GameObject go in Scene.All())
+                foreach (Component c in go.m_components)
+                    if (c is MonoBehaviour mb) scripts.Add(mb);
+                    else if (c is Rigidbody2D body) bodies.Add(body);
             foreach (MonoBehaviour mb in scripts)
                 if (mb.isActiveAndEnabled && !mb.m_started)
                 {
@@ -143,28 +145,14 @@ namespace UnityEngine
                 }
             foreach (MonoBehaviour mb in scripts)
                 if (mb.isActiveAndEnabled) mb.Call("FixedUpdate");
-            foreach (GameObject go in Scene.All())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.m_components)
-                        if (c is Rigidbody2D body) body.Step(deltaTime);
-            foreach (MonoBehaviour mb in Scripts())
+            foreach (Rigidbody2D body in bodies)
+                if (body.gameObject.activeInHierarchy) body.Step(deltaTime);
+            foreach (MonoBehaviour mb in scripts)
                 if (mb.isActiveAndEnabled && mb.m_started) mb.Call("Update");
-            s_phase++;
-            foreach (MonoBehaviour mb in Scripts())
+            foreach (MonoBehaviour mb in scripts)
                 if (mb.isActiveAndEnabled) mb.StepCoroutines(false);
-            s_phase++;
-            foreach (MonoBehaviour mb in Scripts())
+            foreach (MonoBehaviour mb in scripts)
                 if (mb.isActiveAndEnabled) mb.StepCoroutines(true);
-            s_phase++;
-        }
-
-        static List<MonoBehaviour> Scripts()
-        {
-            var scripts = new List<MonoBehaviour>();
-            foreach (GameObject go in Scene.All())
-                foreach (Component c in go.m_components)
-                    if (c is MonoBehaviour mb) scripts.Add(mb);
-            return scripts;
         }
 
         // Presses the mouse button for the next frame; GetMouseButtonUp is true in the frame after Release.

@@ -23,13 +23,9 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
 
         public override int GetHashCode() { return base.GetHashCode(); }
-
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
@@ -84,9 +80,9 @@ namespace UnityEngine
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), map), i);
                 return copy;
             }
-            if (value is IList list && value.GetType().IsGenericType)
+            if (value is IList list && type.IsGenericType)
             {
-                IList copy = (IList)Activator.CreateInstance(value.GetType());
+                IList copy = (IList)Activator.CreateInstance(type);
                 foreach (object item in list) copy.Add(CopyValue(item, map));
                 return copy;
             }
@@ -119,10 +115,9 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var found = new List<T>();
-            foreach (GameObject go in Scene.All())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.m_components)
-                        if (c is T t) found.Add(t);
+            foreach (GameObject go in Scene.Active())
+                foreach (Component c in go.m_components)
+                    if (c is T t) found.Add(t);
             return found.ToArray();
         }
     }
@@ -213,16 +208,16 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Scene.All())
-                if (go.activeInHierarchy && go.name == name) return go;
+            foreach (GameObject go in Scene.Active())
+                if (go.name == name) return go;
             return null;
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var found = new List<GameObject>();
-            foreach (GameObject go in Scene.All())
-                if (go.activeInHierarchy && go.tag == tag) found.Add(go);
+            foreach (GameObject go in Scene.Active())
+                if (go.tag == tag) found.Add(go);
             return found.ToArray();
         }
 
@@ -249,12 +244,10 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_gameObject; } internal set { m_gameObject = value; } }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -326,6 +319,12 @@ namespace UnityEngine
             var all = new List<GameObject>();
             foreach (GameObject root in s_roots.ToArray()) Collect(root, all);
             return all;
+        }
+
+        internal static IEnumerable<GameObject> Active()
+        {
+            foreach (GameObject go in All())
+                if (go.activeInHierarchy) yield return go;
         }
 
         static void Collect(GameObject go, List<GameObject> all)

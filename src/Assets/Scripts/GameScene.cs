@@ -43,8 +43,7 @@ public class GameScene : MonoBehaviour
 
 	void Start()
 	{
-		m_currentBird = PlayerPrefs.GetInt("currentBird", 0);
-		m_birdType = m_listAgents[m_currentBird].type;
+		UseBird(PlayerPrefs.GetInt("currentBird", 0));
 		m_currentMode = PlayerPrefs.GetInt("currentMode", 0);
 
 		for(int i = 0; i < m_listModes.Count; i++)
