@@ -92,6 +92,7 @@ public static class Player
     }
 
     // The contact the stand-in does not detect: the object and the nearest active object so tagged, or so named.
+    // As in Unity, they touch only when both are active and their colliders enabled.
     public static string Contact(bool trigger, string objectName, string other)
     {
         GameObject first = Find(objectName);
@@ -101,6 +102,7 @@ public static class Player
             candidates = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == other).Select(t => t.gameObject).ToArray();
         GameObject second = candidates.OrderBy(go => Distance(go.transform.position, first.transform.position)).FirstOrDefault();
         if (second == null) return "no object " + other;
+        if (!Touches(first) || !Touches(second)) return "no contact between " + objectName + " and " + other;
         if (trigger)
         {
             first.SendMessage("OnTriggerEnter2D", second.GetComponent<Collider2D>());
@@ -113,6 +115,12 @@ public static class Player
         }
         Host.Frame(FrameTime);
         return "";
+    }
+
+    static bool Touches(GameObject go)
+    {
+        Collider2D collider = go.GetComponent<Collider2D>();
+        return go.activeInHierarchy && collider != null && collider.enabled;
     }
 
     static float Distance(Vector3 a, Vector3 b)

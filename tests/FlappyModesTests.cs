@@ -174,6 +174,7 @@ public class FlappyModesTests
         while (GameObject.FindGameObjectsWithTag("Cat").Length == 0) Game.Scene.Score(1);
         int coins = GameObject.FindGameObjectsWithTag("Cat").Length;
         Game.Run("trigger Bird Cat");
+        Assert.StartsWith("no contact", Player.Execute("trigger Bird Cat"));
         Player.Wait(0.5f);
         Assert.Equal(1, Game.Scene.GetCurrentCoins());
         Assert.Equal(coins - 1, GameObject.FindGameObjectsWithTag("Cat").Length);

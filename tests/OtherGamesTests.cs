@@ -21,6 +21,8 @@ public class OtherGamesTests
         Assert.Contains("score 1 |", Game.Run("trigger Jumper Safe"));
         Assert.Contains("RESULTS", Game.Run("collide Jumper Die"));
         Assert.False(Game.Obj("Jumper").activeSelf);
+        Assert.StartsWith("no contact", Player.Execute("trigger Jumper Safe"));
+        Assert.Contains("score 1 |", Player.Status());
         Player.Wait(1.5f);
         Assert.True(Game.Obj("Jumper").activeSelf);
         Game.Run("collide Jumper Die");
@@ -38,7 +40,10 @@ public class OtherGamesTests
         Game.Run("tap");
         Assert.False(Game.Obj("Jumper").activeSelf);
         Transform mode = Game.Obj("JumpMode").transform;
-        Assert.Equal(3, Enumerable.Range(0, mode.childCount).Select(mode.GetChild).Count(t => t.gameObject.activeSelf && t.GetComponent<ZJCharacterClone>() != null));
+        var clones = Enumerable.Range(0, mode.childCount).Select(mode.GetChild).Where(t => t.gameObject.activeSelf && t.GetComponent<ZJCharacterClone>() != null).ToArray();
+        Assert.Equal(3, clones.Length);
+        Vector3 jumper = Game.Obj("Jumper").transform.position;
+        Assert.All(clones, t => Assert.True(System.Math.Abs(t.position.x - jumper.x) < 3f && System.Math.Abs(t.position.y - jumper.y) < 3f));
 
         Game.Run("click HomeShopScene.CharPrev");
         Game.Run("click GameScene.SetupLevel");
@@ -159,6 +164,8 @@ public class OtherGamesTests
 
         Game.Run("click GameScene.SetupLevel");
         Assert.Contains("RESULTS", Game.Run("collide Projectile Die"));
-        Assert.False(Game.Obj("Projectile").GetComponent<BoxCollider2D>().enabled);
+        Game.Run("click GameScene.SetupLevel");
+        Assert.StartsWith("no contact", Player.Execute("collide Projectile Die"));
+        Assert.Contains("IDLE", Player.Status());
     }
 }
