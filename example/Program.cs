@@ -57,7 +57,7 @@ public static class Player
             case "click": return Click(arg, words.Length > 2 ? words[2] : null);
             case "trigger":
             case "collide": return words.Length < 3 ? "usage: " + words[0] + " <object> <other>" : Contact(words[0] == "trigger", arg, words[2]);
-            case "show": return Show(arg);
+            case "show": return Show(string.Join(" ", words.Skip(1)));
             case "open":
             case "close":
                 GameObject target = Find(arg);
@@ -144,11 +144,18 @@ public static class Player
         string text = "";
         if (go.GetComponent<Text>() != null) text += " | " + go.name + " text \"" + go.GetComponent<Text>().text + "\"";
         if (go.GetComponent<TextMesh>() != null) text += " | " + go.name + " text \"" + go.GetComponent<TextMesh>().text + "\"";
-        if (go.GetComponent<Image>() != null) text += " | " + go.name + " image " + go.GetComponent<Image>().sprite?.name;
-        if (go.GetComponent<SpriteRenderer>() != null) text += " | " + go.name + " sprite " + go.GetComponent<SpriteRenderer>().sprite?.name;
+        if (go.GetComponent<Image>() != null) text += " | " + go.name + " image " + go.GetComponent<Image>().sprite?.name + Colour(go, go.GetComponent<Image>().color);
+        if (go.GetComponent<SpriteRenderer>() != null) text += " | " + go.name + " sprite " + go.GetComponent<SpriteRenderer>().sprite?.name + Colour(go, go.GetComponent<SpriteRenderer>().color);
+        else if (go.GetComponent<Renderer>()?.sharedMaterial != null) text += Colour(go, go.GetComponent<Renderer>().sharedMaterial.color);
+        if (go.GetComponent<Light>() != null) text += Colour(go, go.GetComponent<Light>().color);
+        if (go.GetComponent<Camera>() != null) text += Colour(go, go.GetComponent<Camera>().backgroundColor);
+        AudioSource audio = go.GetComponent<AudioSource>();
+        if (audio != null) text += string.Format(CultureInfo.InvariantCulture, " | {0} audio {1} pitch {2:F2}", go.name, audio.lastClip?.name ?? "none", audio.pitch);
         for (int i = 0; i < go.transform.childCount; i++) text += Describe(go.transform.GetChild(i).gameObject);
         return text;
     }
+
+    static string Colour(GameObject go, Color color) { return " | " + go.name + " colour " + color; }
 
     public static string Status()
     {

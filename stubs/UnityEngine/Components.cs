@@ -68,6 +68,8 @@ namespace UnityEngine
             }
             set { m_material = value; }
         }
+
+        public Material sharedMaterial { get { return m_material; } }
     }
 
     public class SpriteRenderer : Renderer
