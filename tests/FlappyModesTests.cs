@@ -89,6 +89,14 @@ public class FlappyModesTests
         Player.Wait(0.5f);
         Assert.True(Game.Field<Renderer[]>(poles[0], "m_RendererComponents")[0].material.color.a < 1f);
         Assert.False(poles[0].m_objectScore1.activeSelf);
+
+        // Past the pool's hundred poles, a pole comes out afresh, not still fading.
+        for (int i = 0; i < 105; i++)
+        {
+            Game.Obj("Bird").transform.position = Game.Poles().First(p => !p.isHit).transform.position;
+            Game.Run("trigger Bird Coin");
+        }
+        Assert.Equal(1f, Game.Field<Renderer[]>(Game.Poles().First(p => !p.isHit), "m_RendererComponents")[0].material.color.a);
     }
 
     [Fact]

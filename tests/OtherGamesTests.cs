@@ -12,8 +12,9 @@ public class OtherGamesTests
     {
         Game.Start(5);
         Rigidbody2D body = Game.Obj("Jumper").GetComponent<Rigidbody2D>();
+        Game.Run("click HomeShopScene.PlayButton");
         Game.Run("tap");
-        Assert.True(body.velocity.y > 10f);
+        Assert.True(body.velocity.y > 10f && body.velocity.x > 0f);
         Player.Wait(0.3f);
         Game.Run("tap");
         Assert.True(body.velocity.y > 10f);
@@ -74,8 +75,8 @@ public class OtherGamesTests
         Game.Run("click HomeShopScene.CharPrev");
         Game.Run("click HomeShopScene.CharPrev");
         Assert.Equal("AGENT 7", Text("AgentName"));
-        for (int i = 0; i < 2; i++) Game.Run("click HomeShopScene.CharNext");
-        Assert.Equal("AGENT 1", Text("AgentName"));
+        Game.Run("click HomeShopScene.CharNext");
+        Assert.Equal("AGENT 0", Text("AgentName"));
         Game.Run("click HomeShopScene.PlayButton");
         Assert.False(Game.Obj("HomeShop").activeSelf);
     }

@@ -32,6 +32,7 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
 		GameObject spawned = pool[m_nextIndex[name]];
 		m_nextIndex[name] = (m_nextIndex[name] + 1) % pool.Count;
 
+		spawned.SetActive(false);
 		spawned.transform.position = new Vector3(position.x, position.y, spawned.transform.position.z);
 		spawned.SetActive(true);
 		return spawned;

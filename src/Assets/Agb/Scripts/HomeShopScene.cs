@@ -39,6 +39,7 @@ public class HomeShopScene : MonoBehaviour
         if(PlayerPrefs.HasKey("currentAgentUnlocked") == false)
         {
             PlayerPrefs.SetInt("currentAgentUnlocked", 1);
+            PlayerPrefs.SetInt("birdbought0", 1);
             m_currentCharUnlocked = 1;
         }
         else
