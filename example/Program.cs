@@ -12,6 +12,7 @@ public static class Player
 
     public static void Main()
     {
+        Host.KeepPlayerPrefsIn("playerprefs.txt");
         ExampleScene.Build();
         Host.Frame(FrameTime);
         Console.WriteLine(Status());
@@ -25,6 +26,7 @@ public static class Player
             if (answer.Length > 0) Console.WriteLine(answer);
             Console.WriteLine(Status());
         }
+        PlayerPrefs.Save();
     }
 
     public static void Wait(float seconds)

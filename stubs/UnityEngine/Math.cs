@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -164,16 +165,35 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    // Kept in memory for the process.
+    // Kept in memory; where the host names a file (Host.KeepPlayerPrefsIn), read from it at the start and written to it on Save().
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, int> s_ints = new Dictionary<string, int>();
+        static string s_file;
 
         public static bool HasKey(string key) { return s_ints.ContainsKey(key); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return s_ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { s_ints[key] = value; }
-        public static void Save() { }
+        public static void Save()
+        {
+            if (s_file == null) return;
+            var lines = new List<string>();
+            foreach (var pair in s_ints) lines.Add(pair.Key + " " + pair.Value.ToString(CultureInfo.InvariantCulture));
+            File.WriteAllLines(s_file, lines);
+        }
+
+        // One "key value" a line.
+        internal static void Load(string file)
+        {
+            s_file = file;
+            if (!File.Exists(file)) return;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                int space = line.LastIndexOf(' ');
+                s_ints[line.Substring(0, space)] = int.Parse(line.Substring(space + 1), CultureInfo.InvariantCulture);
+            }
+        }
         public static void DeleteAll() { s_ints.Clear(); }
     }
 

@@ -162,6 +162,9 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) { Input.s_pending.Add(key.ToString()); }
 
+        // PlayerPrefs are read from this file now and written to it on PlayerPrefs.Save(), as Unity keeps them between starts.
+        public static void KeepPlayerPrefsIn(string file) { PlayerPrefs.Load(file); }
+
         // Clears the scene, PlayerPrefs, time and input, for a fresh run.
         public static void Clear()
         {
