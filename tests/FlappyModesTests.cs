@@ -89,6 +89,11 @@ public class FlappyModesTests
         Player.Wait(0.5f);
         Assert.True(Game.Field<Renderer[]>(poles[0], "m_RendererComponents")[0].material.color.a < 1f);
         Assert.False(poles[0].m_objectScore1.activeSelf);
+        // The fade ends: a pole spawned again stays opaque.
+        Player.Wait(1.5f);
+        poles[0].Spawn(0, 0);
+        Player.Wait(0.1f);
+        Assert.Equal(1f, Game.Field<Renderer[]>(poles[0], "m_RendererComponents")[0].material.color.a);
 
         // Past the pool's hundred poles, a pole comes out afresh, not still fading.
         for (int i = 0; i < 105; i++)
@@ -257,6 +262,10 @@ public class FlappyModesTests
         Assert.Equal("BEST 4", Game.Obj("ModeBest2").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(new Color(1, 0.8f, 0), Game.Obj("ModeImage0").GetComponent<UnityEngine.UI.Image>().color);
         Assert.Equal(Color.white, Game.Obj("ModeImage2").GetComponent<UnityEngine.UI.Image>().color);
+        Player.Wait(0.35f);
+        Game.Run("close ModeSelect");
+        Game.Run("open ModeSelect");
+        Assert.InRange(Game.Obj("ModeEntry0").transform.localScale.x, 1f, 1.005f);
 
         Assert.Contains("mode 2 FDGamesceneLevelMode | IDLE | score 0 | BEST 4", Game.Run("click GameScene.ChangeMode 2"));
         Assert.False(Game.Obj("Flappy").activeSelf);

@@ -51,6 +51,13 @@ public class OtherGamesTests
         float y = Game.Obj("PolesManager").transform.localPosition.y;
         Player.Wait(0.5f);
         Assert.Equal(y, Game.Obj("PolesManager").transform.localPosition.y);
+
+        // On an odd level the pipes swing from where each Reset puts them, one tween at a time.
+        Game.Run("trigger Jumper Safe");
+        Game.Run("click ZPolesManager.Reset");
+        Player.Wait(0.25f);
+        Game.Run("click ZPolesManager.Reset");
+        Assert.InRange(Game.Obj("PoleTop").transform.localPosition.y, -0.1f, 0.1f);
     }
 
     [Fact]

@@ -11,6 +11,8 @@ public class SceneryAndSoundTests
         GameObject generic = GameObject.Find("Block(Clone)");
         Transform bush = Game.Field<Transform[]>(generic.GetComponent<StageBlock_Generic>(), "m_BlockObjects")[0];
         Assert.Equal(new Vector2(38.2f, -42), (Vector2)bush.localPosition);
+        foreach (StageBlock_Generic placed in Object.FindObjectsOfType<StageBlock_Generic>())
+            Assert.InRange(Game.Field<Transform[]>(placed, "m_BlockObjects")[0].localPosition.z, -92f, -30f);
         Assert.StartsWith("House", Game.Field<Renderer>(generic.GetComponent<StageBlock_Generic>(), "m_HouseObjectRenderer").material.name);
 
         StageBlock_FPS shop = ZSingleton<ZObjectMgr>.Instance.Spawn2D("ShopBlock", Vector2.zero).GetComponent<StageBlock_FPS>();

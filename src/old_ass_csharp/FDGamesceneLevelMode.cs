@@ -92,6 +92,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
 
 
     bool m_blocksForTreeCreated = false;
+    Vector3 m_cameraVelocity = Vector3.zero;
     public override void Gamescene_Update() {
 
         switch (m_eModeState) {
@@ -125,8 +126,6 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
                 }
 
 
-                Vector3 Vel = Vector3.zero;
-
                 Vector3 desiredplace = Vector3.zero;
 
                 if (m_isComplete == false) {
@@ -135,7 +134,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
                     desiredplace = Vector3.SmoothDamp(
                             Camera.main.transform.position,
                                 new Vector3(m_BirdRigidBody2D.transform.position.x - 39.75f, 36.78f, -254f),
-                                    ref Vel,
+                                    ref m_cameraVelocity,
                                     Time.deltaTime * 4f);
                 }
 
@@ -505,12 +504,12 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
 
 
         m_currentSpawnTuningTypeCount += 1;
-        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count - 1) {
+        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count) {
             m_currentSpawnTuningTypeCount = 0;
         }
 
         m_currentSpawnTuningCount += 1;
-        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count - 1) {
+        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count) {
             m_currentSpawnTuningCount = 0;
         }
 

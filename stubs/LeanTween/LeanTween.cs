@@ -212,7 +212,13 @@ public static class LeanTween
 
     public static LTDescr delayedCall(float delay, Action callback)
     {
-        return Add(null, delay, null, null).setOnComplete(callback);
+        return delayedCall(null, delay, callback);
+    }
+
+    // Tied to the object: it ends with the object, or with cancel(obj).
+    public static LTDescr delayedCall(GameObject obj, float delay, Action callback)
+    {
+        return Add(obj, delay, null, null).setOnComplete(callback);
     }
 
     static IEnumerable<LTDescr> TweensOf(GameObject obj)

@@ -285,11 +285,11 @@ public class FDCharacter : MonoBehaviour
 		LeanTween.alpha (m_objectCoin.gameObject, 0, 0.5f);
 	}
 
-	void Coin_AddCoinRoutine ()
+	void Coin_AddCoinRoutine (GameObject coinObject)
 	{
 		GameScene.instance.AddCoins (1, false);
-		currentCoinObject.SetActive (false);
-		currentCoinObject.gameObject.GetComponent<BoxCollider2D> ().enabled = true;
+		coinObject.SetActive (false);
+		coinObject.gameObject.GetComponent<BoxCollider2D> ().enabled = true;
 	}
 	
 	//Add Point for score
@@ -330,7 +330,7 @@ public class FDCharacter : MonoBehaviour
 					coll.gameObject,
 					GameScene.instance.GetMode () == 1 ? new Vector3 (boundPos.x + 100, boundPos.y + 175, boundPos.z - 100) : boundPos, 
 					0.40f
-				).setOnComplete (Coin_AddCoinRoutine).setEase (LeanTweenType.easeInQuad);
+				).setOnComplete (() => Coin_AddCoinRoutine (coll.gameObject)).setEase (LeanTweenType.easeInQuad);
 
 			currentCoinObject = coll.gameObject;
 			coll.gameObject.GetComponent<BoxCollider2D> ().enabled = false;

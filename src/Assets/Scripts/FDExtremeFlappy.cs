@@ -423,12 +423,12 @@ public class FDExtremeFlappy : FDGamesceneInstance
 		//-----------------
 
 		m_currentSpawnTuningTypeCount++;
-		if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count-1) {
+		if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count) {
 			m_currentSpawnTuningTypeCount = 0;
 		}			
 
 		m_currentSpawnTuningCount++;
-		if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count-1) {
+		if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count) {
 			m_currentSpawnTuningCount = 0;
 		}			
 	}
@@ -535,8 +535,8 @@ public class FDExtremeFlappy : FDGamesceneInstance
 
 		m_poleColorRounder = Mathf.FloorToInt(Random.Range(0, 10) * 5f);
 		
-		SpawnLevel ();
 		SpawnInitialBlocks ();
+		SpawnLevel ();
 		
 		transform.localEulerAngles = Vector3.zero;
 		

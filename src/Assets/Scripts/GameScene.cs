@@ -174,7 +174,8 @@ public class GameScene : MonoBehaviour
 		m_textMessage.text = message;
 		m_textMessage.gameObject.SetActive(true);
 
-		LeanTween.delayedCall(seconds, HideMessage);
+		LeanTween.cancel(m_textMessage.gameObject);
+		LeanTween.delayedCall(m_textMessage.gameObject, seconds, HideMessage);
 	}
 
 	void HideMessage()

@@ -230,14 +230,14 @@ public class ZJCharacter : MonoBehaviour
 
 		if(splash)
 		{
-			for(int i = 0 ; i < UnityEngine.Random.Range(5,20) ; i ++)
+			for(int i = 0, count = UnityEngine.Random.Range(5,20) ; i < count ; i ++)
 			{
 				GameObject theObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabParticles.name,transform.position);
 				theObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1000f,1000f),UnityEngine.Random.Range(-1000f,1000f)));
 				theObject.GetComponent<SpriteRenderer>().color = m_currentColor;
 			}
 
-			for(int i = 0 ; i < UnityEngine.Random.Range(1,5) ; i ++)
+			for(int i = 0, count = UnityEngine.Random.Range(1,5) ; i < count ; i ++)
 			{
 				GameObject theObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabParticlesRed.name,transform.position);
 				theObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1000f,1000f),UnityEngine.Random.Range(-1000f,1000f)));

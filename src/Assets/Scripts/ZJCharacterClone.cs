@@ -38,13 +38,13 @@ public class ZJCharacterClone : MonoBehaviour
 
 			gameObject.SetActive(false);
 
-			for(int i = 0 ; i < UnityEngine.Random.Range(2,8) ; i ++)
+			for(int i = 0, count = UnityEngine.Random.Range(2,8) ; i < count ; i ++)
 			{
 				GameObject theObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabParticles.name,transform.position);
 				theObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1000f,1000f),UnityEngine.Random.Range(-1000f,1000f)));
 			}
 
-			for(int i = 0 ; i < UnityEngine.Random.Range(1,3) ; i ++)
+			for(int i = 0, count = UnityEngine.Random.Range(1,3) ; i < count ; i ++)
 			{
 				GameObject theObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabParticlesRed.name,transform.position);
 				theObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1000f,1000f),UnityEngine.Random.Range(-1000f,1000f)));

@@ -28,6 +28,6 @@ public class StageBlock_Generic : StageBlock
     {
         Transform _blockObj = m_BlockObjects[(int)_WhichObject];
 
-        _blockObj.localPosition = new Vector3(_xPos, -42, UnityEngine.Random.Range(_blockObj.position.z - 30, -92f));
+        _blockObj.localPosition = new Vector3(_xPos, -42, UnityEngine.Random.Range(m_HouseObjectRenderer.transform.localPosition.z - 30, -92f));
     }
 }

@@ -89,7 +89,7 @@ public class HomeShopScene : MonoBehaviour
             m_loadingIndex = 0;
         }
 
-        LeanTween.delayedCall(0.69f, UpdateLoad);
+        LeanTween.delayedCall(gameObject, 0.69f, UpdateLoad);
     }
 
     public int GetCurrentAgentUnlocked()

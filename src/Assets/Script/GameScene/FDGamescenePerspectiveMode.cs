@@ -103,6 +103,8 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         m_BirdRigidBody2D = m_scriptCharacter.GetComponent<Rigidbody2D>();
     }
 
+    Vector3 m_cameraVelocity = Vector3.one;
+
     public override void Gamescene_Update()
     {
         if (m_eModeState == MODE_STATE_LEVEL.DIE || m_eModeState == MODE_STATE_LEVEL.IDLE)
@@ -130,13 +132,11 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
             m_BirdRigidBody2D.velocity = new Vector2((xIncrease + 32) * _adjustedIncrease, m_BirdRigidBody2D.velocity.y);            
         }
 
-        Vector3 _currentVelocity = Vector3.one;
-
         Vector3 finalCameraPosition = new Vector3(m_scriptCharacter.transform.position.x - 160f, 0f, 0f);
 
         finalCameraPosition.y = Mathf.Clamp(m_scriptCharacter.transform.position.y + 25f, -5f, 145f);
 
-        Camera.main.transform.position = Vector3.SmoothDamp(Camera.main.transform.position, finalCameraPosition, ref _currentVelocity,  Time.deltaTime * 2.5f);
+        Camera.main.transform.position = Vector3.SmoothDamp(Camera.main.transform.position, finalCameraPosition, ref m_cameraVelocity,  Time.deltaTime * 2.5f);
     }
 
     public override void Gamescene_ButtonDown()
@@ -505,7 +505,7 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         }
 
 
-        if (currentXIndex > 10)
+        else if (currentXIndex > 10)
         {
             _distance = 0.30f;
         }
@@ -521,13 +521,13 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         #region
 
         m_currentSpawnTuningTypeCount++;
-        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count - 1)
+        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count)
         {
             m_currentSpawnTuningTypeCount = 0;
         }
 
         m_currentSpawnTuningCount++;
-        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count - 1)
+        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count)
         {
             m_currentSpawnTuningCount = 0;
         }
@@ -665,8 +665,8 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
             gameObject.SetActive(true);
         ZSingleton<ZObjectMgr>.Instance.ResetAll();
         m_poleColorRounder = Mathf.FloorToInt(UnityEngine.Random.Range(0, 10) * 5);
-        SpawnLevel();
         SpawnInitialBlocks();
+        SpawnLevel();
         transform.localEulerAngles = Vector3.zero;
         m_eState = CHAR_STATE.IDLE;
         m_eModeState = MODE_STATE_LEVEL.IDLE;

@@ -360,11 +360,11 @@ public class FDGamesceneExtremeMode : FDGamesceneInstance
         spawnObject.GetComponent<PoleObject>().Tuning_SetGapDistance(gapDIstance);
 
         m_currentSpawnTuningTypeCount++;
-        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count - 1)
+        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count)
             m_currentSpawnTuningTypeCount = 0;
 
         m_currentSpawnTuningCount++;
-        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count - 1)
+        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count)
             m_currentSpawnTuningCount = 0;
     }
 
@@ -461,9 +461,9 @@ public class FDGamesceneExtremeMode : FDGamesceneInstance
         gameObject.SetActive(true);
         ZSingleton<ZObjectMgr>.Instance.ResetAll();
         m_poleColorRounder = Mathf.FloorToInt(Random.Range(0, 10) * 5.0f);
-        SpawnLevel();
-
         SpawnInitialBlocks();
+
+        SpawnLevel();
 
         transform.localEulerAngles = Vector3.zero;
         m_eState = CHAR_STATE.IDLE;

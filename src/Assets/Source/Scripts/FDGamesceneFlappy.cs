@@ -543,14 +543,14 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 
 
         m_currentSpawnTuningTypeCount++;
-        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count - 1)
+        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count)
         {
             m_currentSpawnTuningTypeCount = 0;
         }
 
         m_currentSpawnTuningCount++;
 
-        if(m_currentSpawnTuningCount >= m_listSpawnTuning.Count - 1)
+        if(m_currentSpawnTuningCount >= m_listSpawnTuning.Count)
         {
             m_currentSpawnTuningCount = 0;
         }
@@ -653,9 +653,9 @@ public class FDGamesceneFlappy : FDGamesceneInstance
         ZSingleton<ZObjectMgr>.Instance.ResetAll();
 
         m_poleColorRounder = Mathf.FloorToInt(UnityEngine.Random.Range(0, 10) * 5);
-        SpawnLevel();
-
         SpawnInitialBlocks();
+
+        SpawnLevel();
 
         base.transform.localEulerAngles = Vector3.zero;
 

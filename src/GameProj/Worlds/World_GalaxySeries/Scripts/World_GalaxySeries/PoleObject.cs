@@ -498,7 +498,7 @@ public class PoleObject : MonoBehaviour {
         }
         var _currentTime = 0f;
         var _currentAlpha = 1f;
-        while (_currentTime != -1f)
+        while (_currentTime < 1f)
         {
             yield return new WaitForEndOfFrame();
             _currentTime = Mathf.MoveTowards(_currentTime, 1f, Time.deltaTime * 0.75f);
