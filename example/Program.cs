@@ -22,7 +22,8 @@ public static class Player
             if (line.Trim().Length == 0) continue;
             string answer;
             try { answer = Execute(line); }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException) { answer = "bad command: " + line; }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is InvalidCastException) { answer = "bad command: " + line; }
+            catch (TargetInvocationException e) { answer = "error: " + e.InnerException.Message; }
             if (answer.Length > 0) Console.WriteLine(answer);
             Console.WriteLine(Status());
         }
@@ -102,7 +103,7 @@ public static class Player
         GameObject[] candidates = GameObject.FindGameObjectsWithTag(other);
         if (candidates.Length == 0)
             candidates = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == other).Select(t => t.gameObject).ToArray();
-        GameObject second = candidates.OrderBy(go => Distance(go.transform.position, first.transform.position)).FirstOrDefault();
+        GameObject second = candidates.Where(go => go != first).OrderBy(go => Distance(go.transform.position, first.transform.position)).FirstOrDefault();
         if (second == null) return "no object " + other;
         if (!Touches(first) || !Touches(second)) return "no contact between " + objectName + " and " + other;
         if (trigger)
