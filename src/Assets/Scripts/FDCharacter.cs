@@ -276,7 +276,6 @@ public class FDCharacter : MonoBehaviour
 	}
 
 	public GameObject m_objectCoin;
-	private GameObject currentCoinObject;
 	public AudioClip m_audioBumpCoin;
 
 
@@ -332,7 +331,6 @@ public class FDCharacter : MonoBehaviour
 					0.40f
 				).setOnComplete (() => Coin_AddCoinRoutine (coll.gameObject)).setEase (LeanTweenType.easeInQuad);
 
-			currentCoinObject = coll.gameObject;
 			coll.gameObject.GetComponent<BoxCollider2D> ().enabled = false;
 
 			ZSingleton<ZAudioMgr>.Instance.PlaySFX (m_audioBumpCoin);
