@@ -182,12 +182,12 @@ public class FDExtremeFlappy : FDGamesceneInstance
 	{
 		SpawnPole(false);
 
-		int currentLevel = Mathf.FloorToInt(GameScene.instance.GetScore() / 5f);
-		if (currentLevel >= m_listCameraColors.Count - 1)
+		int colorIndex = Mathf.FloorToInt(GameScene.instance.GetScore() / 5f);
+		if (colorIndex >= m_listCameraColors.Count - 1)
 		{
-			currentLevel = m_listCameraColors.Count - 1;
+			colorIndex = m_listCameraColors.Count - 1;
 		}
-		setBackgroundColor(m_listCameraColors[currentLevel]);
+		setBackgroundColor(m_listCameraColors[colorIndex]);
 
 		if (GameScene.instance.GetScore() > 2 && GameScene.instance.GetScore() % 10 == 0)
 		{
@@ -233,84 +233,84 @@ public class FDExtremeFlappy : FDGamesceneInstance
 
 		m_poleColorRounder++;
 
-		int currentSpawnBehaviour = 0;
+		int currentDirection = 0;
 
 		float currentWidthScale = Random.Range (30f, 90f);
-		float currentHeightScaleTwo = 60;
+		float currentHeightScale = 60;
 
 		int currentTuning = m_listSpawnTuning [m_currentSpawnTuningCount % m_listSpawnTuning.Count];
 
 		spawnObject.GetComponent<PoleObject> ().Spawn (currentTuning, currentXIndex);
 		
-		bool isSpawningCoin = false;
+		bool isSpawningSubs = false;
 		if (Random.Range (0, 100) > 50) {
 			spawnObject.GetComponent<PoleObject> ().SpawnSubs (1);
-			isSpawningCoin = true;
+			isSpawningSubs = true;
 		}
 
-		if (currentSpawnBehaviour == 0) {
+		if (currentDirection == 0) {
 			if (Random.Range (0, 100) > 50) {
-				currentSpawnBehaviour = -1;
+				currentDirection = -1;
 			} else {
-				currentSpawnBehaviour = 1;
+				currentDirection = 1;
 			}
 		}
 
 		if (m_currentPoleY == POLE_MAX_HEIGHT) {
-			currentSpawnBehaviour = -1;
+			currentDirection = -1;
 		} else if (m_currentPoleY == POLE_MIN_HEIGHT) {
-			currentSpawnBehaviour = 1;
+			currentDirection = 1;
 		}
 		
 		currentWidthScale = 140;
 		
-		if (currentSpawnBehaviour == 1) {
+		if (currentDirection == 1) {
 			switch (currentTuning) {
 				case 0:
-					currentHeightScaleTwo = Random.Range (0f, 30f);
+					currentHeightScale = Random.Range (0f, 30f);
 					break;
 				case 1:
-					currentHeightScaleTwo = Random.Range (30f, 60f);
+					currentHeightScale = Random.Range (30f, 60f);
 					break;
 				case 2:
-					currentHeightScaleTwo = Random.Range (70f, 100f);
+					currentHeightScale = Random.Range (70f, 100f);
 					break;
 				case 3:
-					currentHeightScaleTwo = 120;
+					currentHeightScale = 120;
 					break;
 			}
 		} else {
 			switch (currentTuning) {
 				case 0:
-					currentHeightScaleTwo = Random.Range (0f, 70f);
+					currentHeightScale = Random.Range (0f, 70f);
 					break;
 				case 1:
-					currentHeightScaleTwo = Random.Range (70f, 150f);
+					currentHeightScale = Random.Range (70f, 150f);
 					break;
 				case 2:
-					currentHeightScaleTwo = Random.Range (150f, 170f);
+					currentHeightScale = Random.Range (150f, 170f);
 					break;
 				case 3:
-					currentHeightScaleTwo = 180;
+					currentHeightScale = 180;
 					break;
 			}
 		}
 
 		
 		if (currentXIndex > 20) {
-			currentHeightScaleTwo *= 1.00f;
+			currentHeightScale *= 1.00f;
 		} else if (currentXIndex > 10) {
-			currentHeightScaleTwo *= 0.80f;
+			currentHeightScale *= 0.80f;
 		} else {
-			currentHeightScaleTwo *= 0.70f;
+			currentHeightScale *= 0.70f;
 		}
 
 		spawnObject.GetComponent<PoleObject>().m_debugTuning = currentTuning;
 		
-		if (currentSpawnBehaviour == 1) {
-			m_currentPoleY += currentHeightScaleTwo;
+		if (currentDirection == 1) {
+			m_currentPoleY += currentHeightScale;
 		} else {
-			m_currentPoleY -= currentHeightScaleTwo;
+			m_currentPoleY -= currentHeightScale;
 		}
 
 		if (m_currentPoleY >= POLE_MAX_HEIGHT) {
@@ -327,7 +327,7 @@ public class FDExtremeFlappy : FDGamesceneInstance
 
 		currentX += currentWidthScale;
 		
-		if (isSpawningCoin) {
+		if (isSpawningSubs) {
 			currentX += 30;
 		}
 		
@@ -337,14 +337,14 @@ public class FDExtremeFlappy : FDGamesceneInstance
 
 		int currentGapBehaviour = m_listSpawnTuningType [m_currentSpawnTuningTypeCount % m_listSpawnTuningType.Count];
 
-		int currentLevelType = Random.Range (0, 100) % 4;
+		int behaviorIndex = Random.Range (0, 100) % 4;
 
 		//Determines the behaviour of the pole
 		
-		currentLevelType = Mathf.FloorToInt((currentXIndex - 1) / 5f);
-		currentLevelType = 5;
+		behaviorIndex = Mathf.FloorToInt((currentXIndex - 1) / 5f);
+		behaviorIndex = 5;
 		
-		switch (currentLevelType)
+		switch (behaviorIndex)
 		{
 			case 0:
 				spawnObject.GetComponent<PoleObject>().Behavior_GapFixed();
@@ -453,11 +453,11 @@ public class FDExtremeFlappy : FDGamesceneInstance
 
 	void SpawnBlock ()
 	{
-		GameObject spawnObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabBlock.name, new Vector2 (m_currentBlockX, -27f));
-		spawnObject.transform.localPosition = new Vector3 (m_currentBlockX, -25.87f, 137.1f);
-		spawnObject.GetComponent<StageBlock>().RefreshStageBlock();
+		GameObject blockObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabBlock.name, new Vector2 (m_currentBlockX, -27f));
+		blockObject.transform.localPosition = new Vector3 (m_currentBlockX, -25.87f, 137.1f);
+		blockObject.GetComponent<StageBlock>().RefreshStageBlock();
 		
-		m_previousXblock = spawnObject.transform.position.x;
+		m_previousXblock = blockObject.transform.position.x;
 		m_currentBlockX += 100;
 	}
 

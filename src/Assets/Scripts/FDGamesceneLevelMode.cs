@@ -283,9 +283,9 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
         m_BirdRigidBody2D.isKinematic = true;
         m_BirdRigidBody2D.velocity = Vector2.zero;
         bool _isSwooshAnimationDone = false;
-        GameObject _setObject = m_BirdRigidBody2D.gameObject;
+        GameObject _birdObject = m_BirdRigidBody2D.gameObject;
 
-        LeanTween.cancel(_setObject);
+        LeanTween.cancel(_birdObject);
         float _time = 0.5f;
         LeanTween.rotateAroundLocal(
                     m_BirdRigidBody2D.gameObject
@@ -294,7 +294,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
                     , _time / 4f)
                     .setRepeat(4)
                     .setEase(LeanTweenType.easeInOutQuad);
-        LeanTween.move(_setObject,
+        LeanTween.move(_birdObject,
                         m_BirdLandPos,
                         _time
         ).setEase(LeanTweenType.linear).setOnComplete(
@@ -311,12 +311,12 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
 
         m_canLerpToMiddle = true;
 
-        Vector3 _newyPos = _setObject.transform.position;
+        Vector3 _newyPos = _birdObject.transform.position;
         _newyPos.y += 50f;
 
-        LeanTween.cancel(_setObject);
-        LeanTween.move(_setObject, _newyPos, 0.5f).setDelay(0.15f).setRepeat(4).setLoopPingPong().setEase(LeanTweenType.easeOutCubic).setOnCompleteOnRepeat(true);
-        LeanTween.rotateAround(_setObject, Vector3.forward, 360f, 1f).setDelay(0.15f).setRepeat(2).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.cancel(_birdObject);
+        LeanTween.move(_birdObject, _newyPos, 0.5f).setDelay(0.15f).setRepeat(4).setLoopPingPong().setEase(LeanTweenType.easeOutCubic).setOnCompleteOnRepeat(true);
+        LeanTween.rotateAround(_birdObject, Vector3.forward, 360f, 1f).setDelay(0.15f).setRepeat(2).setEase(LeanTweenType.easeInOutSine);
         GameScene.instance.LevelMode_ShowSuccess();
 
 
@@ -332,7 +332,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
 
             yield return new WaitForEndOfFrame();
         }
-        LeanTween.rotateZ(_setObject, 0, 0.5f).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.rotateZ(_birdObject, 0, 0.5f).setEase(LeanTweenType.easeInOutSine);
 
 
         yield return new WaitForSeconds(1f);
@@ -388,83 +388,83 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
 
         m_poleColorRounder++;
 
-        int m_beforeCurrentPoleType = 0;
-        float m_GapNextMod = Random.Range(30f, 90f);
-        float m_GapCurMod = 60f;
-        bool m_wavy;
+        int _direction = 0;
+        float _gapNextMod = Random.Range(30f, 90f);
+        float _gapCurMod = 60f;
+        bool _wavy;
         /// Manipulate next X
         {
             int _polevalue = m_listSpawnTuning[m_currentSpawnTuningCount % m_listSpawnTuning.Count];
             spawnObject.GetComponent<PoleObject>().Spawn(_polevalue, currentXIndex);
-            m_wavy = Random.Range(0, 100) > 50;
+            _wavy = Random.Range(0, 100) > 50;
 
 
 
-            if (m_beforeCurrentPoleType == 0) {
+            if (_direction == 0) {
                 int randomheight = Random.Range(0, 100);
                 if (randomheight > 50) {
-                    m_beforeCurrentPoleType = -1;
+                    _direction = -1;
                 } else {
-                    m_beforeCurrentPoleType = 1;
+                    _direction = 1;
                 }
             }
 
 
             if (m_currentPoleY == POLE_MAX_HEIGHT) {
-                m_beforeCurrentPoleType = -1;
+                _direction = -1;
             } else if (m_currentPoleY == POLE_MIN_HEIGHT) {
-                m_beforeCurrentPoleType = 1;
+                _direction = 1;
 
             }
 
-            m_GapNextMod = 140f;
-            if (m_beforeCurrentPoleType == 1) {
+            _gapNextMod = 140f;
+            if (_direction == 1) {
                 switch (_polevalue) {
                     case 0:
-                        m_GapCurMod = Random.Range(0f, 30f);
+                        _gapCurMod = Random.Range(0f, 30f);
                         break;
                     case 1:
-                        m_GapCurMod = Random.Range(30f, 60f);
+                        _gapCurMod = Random.Range(30f, 60f);
                         break;
                     case 2:
-                        m_GapCurMod = Random.Range(70f, 100f);
+                        _gapCurMod = Random.Range(70f, 100f);
                         break;
                     case 3:
-                        m_GapCurMod = 120f;
+                        _gapCurMod = 120f;
                         break;
                 }
             } else {
 
                 switch (_polevalue) {
                     case 0:
-                        m_GapCurMod = Random.Range(0f, 70f);
+                        _gapCurMod = Random.Range(0f, 70f);
                         break;
                     case 1:
-                        m_GapCurMod = Random.Range(70f, 150f);
+                        _gapCurMod = Random.Range(70f, 150f);
                         break;
                     case 2:
-                        m_GapCurMod = Random.Range(150f, 170f);
+                        _gapCurMod = Random.Range(150f, 170f);
                         break;
                     case 3:
-                        m_GapCurMod = 180f;
+                        _gapCurMod = 180f;
                         break;
                 }
             }
 
 
             if (currentXIndex > 20) {
-                m_GapCurMod *= 1f;
+                _gapCurMod *= 1f;
             } else if (currentXIndex > 10) {
-                m_GapCurMod *= 0.8f;
+                _gapCurMod *= 0.8f;
             } else {
-                m_GapCurMod *= 0.7f;
+                _gapCurMod *= 0.7f;
             }
 
             spawnObject.GetComponent<PoleObject>().m_debugTuning = _polevalue;
-            if (m_beforeCurrentPoleType == 1) {
-                m_currentPoleY += m_GapCurMod;
+            if (_direction == 1) {
+                m_currentPoleY += _gapCurMod;
             } else {
-                m_currentPoleY -= m_GapCurMod;
+                m_currentPoleY -= _gapCurMod;
             }
 
             if (m_currentPoleY >= POLE_MAX_HEIGHT) {
@@ -480,8 +480,8 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
             }
 
 
-            currentX += m_GapNextMod;
-            if (m_wavy) {
+            currentX += _gapNextMod;
+            if (_wavy) {
                 currentX += 30f;
             }
 
@@ -531,7 +531,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
             _getpole.setFlagPole();
         }
 
-        if (m_wavy) {
+        if (_wavy) {
             if (_totalfilled > 0) {
                 _getpole.SpawnSubs(1);
             }
@@ -615,15 +615,15 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
         currentXIndex = 0;
 
         m_currentPoles.Clear();
-        int _getBestScore = GameScene.instance.GetBestScore() + 1;
+        int _levelPipes = GameScene.instance.GetBestScore() + 1;
 
-        m_PipesLeft = _getBestScore;
+        m_PipesLeft = _levelPipes;
         m_CurrentLevel = m_PipesLeft;
 
         for (int i = 0; i < 8; i++)
             SpawnBlock();
 
-        int _range = Mathf.Clamp(_getBestScore + 1, 0, 5);
+        int _range = Mathf.Clamp(_levelPipes + 1, 0, 5);
         for (int i = 0; i < (_range); i++) {
             CreatePipeOrTree();
         }
@@ -633,10 +633,10 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
     float m_previousXblock = 0f;
     float m_currentBlockX = 0f;
     void SpawnBlock() {
-        GameObject _gameobject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabBlock.name, new Vector2(m_currentBlockX, -27f));
-        _gameobject.transform.localPosition = new Vector3(m_currentBlockX, -25.87f, 137.1f);
-        _gameobject.GetComponent<StageBlock>().RefreshStageBlock();
-        m_previousXblock = _gameobject.transform.localPosition.x;
+        GameObject _block = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabBlock.name, new Vector2(m_currentBlockX, -27f));
+        _block.transform.localPosition = new Vector3(m_currentBlockX, -25.87f, 137.1f);
+        _block.GetComponent<StageBlock>().RefreshStageBlock();
+        m_previousXblock = _block.transform.localPosition.x;
 
         m_currentBlockX += 100f;
     }
@@ -725,9 +725,9 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
         _getCamera.orthographic = true;
         _getCamera.transform.position = new Vector3(m_scriptCharacter.gameObject.transform.position.x - 42, 36.78f, -254f);
 
-        int calculation = m_CurrentLevel / 5;
-        calculation = Mathf.Clamp(calculation, 0, m_cameraViewTuning.Length - 1);
-        _getCamera.orthographicSize = m_cameraViewTuning[calculation];
+        int _viewIndex = m_CurrentLevel / 5;
+        _viewIndex = Mathf.Clamp(_viewIndex, 0, m_cameraViewTuning.Length - 1);
+        _getCamera.orthographicSize = m_cameraViewTuning[_viewIndex];
 
 
 

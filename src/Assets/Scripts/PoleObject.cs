@@ -197,19 +197,19 @@ public class PoleObject : MonoBehaviour {
             m_objectCoin.SetActive(true);
 			m_objectCoin.transform.localPosition = new Vector3 (0f, -0.665f, 0f);
         }
-        var _sub = 0f;
+        var _checkerX = 0f;
         var _gameMode = GameScene.instance.GetMode();
         switch (_gameMode)
         {
             case 0:
             case 3:
-                _sub = 2.17f;
+                _checkerX = 2.17f;
                 break;
             case 1:
-                _sub = 2.5f;
+                _checkerX = 2.5f;
                 break;
         }
-        m_objectActivationChecker.transform.localPosition = new Vector3 (_sub, 0f, 0f);
+        m_objectActivationChecker.transform.localPosition = new Vector3 (_checkerX, 0f, 0f);
         m_topPipeObject2.gameObject.SetActive(false);
         m_bottomPipeObject2.gameObject.SetActive(false);
 	}
@@ -274,27 +274,27 @@ public class PoleObject : MonoBehaviour {
             m_gapDistanceTuning = Random.Range(0.05f, 0.06f);
         }
 
-        float _gameMode = 1.0f; 
+        float _gapMultiplier = 1.0f; 
 
         if (m_currentIndex <= 5 && GameScene.instance.GetBestScore() < 5)
         {
-            m_gapDistanceTuning = 0.24f * _gameMode;
+            m_gapDistanceTuning = 0.24f * _gapMultiplier;
         }
         else if(m_currentIndex <= 10 && GameScene.instance.GetBestScore() < 10)
         {
-            m_gapDistanceTuning = 0.21f * _gameMode;
+            m_gapDistanceTuning = 0.21f * _gapMultiplier;
         }
         else if (m_currentIndex >= 20)
         {
-            m_gapDistanceTuning = 0.19f * _gameMode;
+            m_gapDistanceTuning = 0.19f * _gapMultiplier;
         }
         else if (m_currentIndex >= 10)
         {
-            m_gapDistanceTuning = 0.20f * _gameMode;
+            m_gapDistanceTuning = 0.20f * _gapMultiplier;
         }
         else
         {
-            m_gapDistanceTuning = 0.21f * _gameMode;
+            m_gapDistanceTuning = 0.21f * _gapMultiplier;
         }
 
         m_gapDistanceTuning = gapDistance;

@@ -157,14 +157,14 @@ public class ZJCharacter : MonoBehaviour
 
 
 
-			int curAgent = GameScene.instance.m_listAgents[m_currentAgent % HomeShopScene.instance.GetCurrentAgentUnlocked()].type;
+			int agentType = GameScene.instance.m_listAgents[m_currentAgent % HomeShopScene.instance.GetCurrentAgentUnlocked()].type;
 
 			float mass = 1f;
 			float drag = 0f;
 			float angularDrag = 0.05f;
 			float gravityScale = 1.2f;
 
-			switch(curAgent)
+			switch(agentType)
 			{
 				case 0:
 

@@ -199,14 +199,14 @@ public class MTCharacter : MonoBehaviour
         if (m_currentState == MTCHAR_STATES.DIE)
             return;
         
-        GameObject archerObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabPoop.name, m_objectHairRoot.transform.position);
-        archerObject.transform.parent = m_rootPoop.transform;
-        archerObject.transform.localEulerAngles = Vector3.zero;
-        archerObject.GetComponent<BoxCollider2D>().enabled = true;
-        archerObject.GetComponent<Rigidbody2D>().isKinematic = false;
-        archerObject.transform.position = m_objectHairRoot.transform.position;
-        archerObject.transform.localScale = new Vector3(0.7f,0.7f,0.7f);
-        GameScene.instance.m_objectBall = archerObject;
+        GameObject poopObject = ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_prefabPoop.name, m_objectHairRoot.transform.position);
+        poopObject.transform.parent = m_rootPoop.transform;
+        poopObject.transform.localEulerAngles = Vector3.zero;
+        poopObject.GetComponent<BoxCollider2D>().enabled = true;
+        poopObject.GetComponent<Rigidbody2D>().isKinematic = false;
+        poopObject.transform.position = m_objectHairRoot.transform.position;
+        poopObject.transform.localScale = new Vector3(0.7f,0.7f,0.7f);
+        GameScene.instance.m_objectBall = poopObject;
         m_sfxPoopSpawn.PlaySFX();
     }
 

@@ -31,24 +31,24 @@ public class Block : MonoBehaviour
 	{
 		int _randomIndex = UnityEngine.Random.Range(0, 100);
 		
-		Material _tempHouseController = null;
+		Material _houseMaterial = null;
 		
 		if(_randomIndex > 40)
 		{
-			_tempHouseController = m_listHouseMaterials[0];
+			_houseMaterial = m_listHouseMaterials[0];
 		}
 		else if(_randomIndex > 30)
 		{
-			_tempHouseController = m_listHouseMaterials[2];
+			_houseMaterial = m_listHouseMaterials[2];
 		} 
 		else
 		{
-			_tempHouseController = m_listHouseMaterials[1];
+			_houseMaterial = m_listHouseMaterials[1];
 		}
 
-		foreach (var _houseMat in m_houseObjects)
+		foreach (var _houseObject in m_houseObjects)
 		{
-			_houseMat.GetComponent<Renderer>().material = _tempHouseController;
+			_houseObject.GetComponent<Renderer>().material = _houseMaterial;
 		}
 		
 		m_objectBushRight.transform.localPosition = new Vector3(38.2f, -42, UnityEngine.Random.Range(m_objectHouse.transform.localPosition.z - 30, -92f));

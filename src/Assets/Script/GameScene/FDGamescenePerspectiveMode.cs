@@ -232,13 +232,13 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         DequeueNextPipe();
         SpawnPole();
 
-        int _changeBackgroundColor = Mathf.FloorToInt(GameScene.instance.GetScore() / 5f);
-        if (_changeBackgroundColor >= m_listCameraColors.Count - 1)
+        int _colorIndex = Mathf.FloorToInt(GameScene.instance.GetScore() / 5f);
+        if (_colorIndex >= m_listCameraColors.Count - 1)
         {
-            _changeBackgroundColor = m_listCameraColors.Count - 1;
+            _colorIndex = m_listCameraColors.Count - 1;
         }
 
-        setBackgroundColor(m_listCameraColors[_changeBackgroundColor]);
+        setBackgroundColor(m_listCameraColors[_colorIndex]);
 
         if (GameScene.instance.GetScore() > 2)
         {
@@ -435,10 +435,10 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         int _randomRange2 = UnityEngine.Random.Range(0, 100) % 4;
         int currentOffset = currentXIndex;
 
-        int storeCurrentOffset = Mathf.FloorToInt((currentOffset - 1) / 5f);
-        storeCurrentOffset = 0;
+        int _behaviorIndex = Mathf.FloorToInt((currentOffset - 1) / 5f);
+        _behaviorIndex = 0;
 
-        switch (storeCurrentOffset)
+        switch (_behaviorIndex)
         {
             case 0:
                 spawnObject.GetComponent<PoleObject>().Behavior_GapFixed();
@@ -565,10 +565,10 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
 
     private GameObject SpawnBlock(bool _forShop = false)
     {
-        var _TempPool = ZSingleton<ZObjectMgr>.Instance.Spawn2D(_forShop ? m_BlockPrefabShop.name : m_prefabBlock.name, new Vector2(m_currentBlockX, -27f));
-        _TempPool.transform.localPosition = new Vector3(_forShop ? m_shopBlockX : m_currentBlockX, -25.87f, 137.1f);
-        _TempPool.GetComponent<StageBlock>().RefreshStageBlock();
-        m_previousXblock = _TempPool.transform.position.x;
+        var _block = ZSingleton<ZObjectMgr>.Instance.Spawn2D(_forShop ? m_BlockPrefabShop.name : m_prefabBlock.name, new Vector2(m_currentBlockX, -27f));
+        _block.transform.localPosition = new Vector3(_forShop ? m_shopBlockX : m_currentBlockX, -25.87f, 137.1f);
+        _block.GetComponent<StageBlock>().RefreshStageBlock();
+        m_previousXblock = _block.transform.position.x;
 
         if (!_forShop)
         {
@@ -579,7 +579,7 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
             m_shopBlockX += 100;
         }
         
-        return _TempPool;
+        return _block;
     }
 
     private void SpawnInitialBlocks()

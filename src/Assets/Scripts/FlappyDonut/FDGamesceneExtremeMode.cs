@@ -347,17 +347,17 @@ public class FDGamesceneExtremeMode : FDGamesceneInstance
                 }
             }
         }
-        float gapDIstance;
+        float gapDistance;
         if (currentXIndex > 30)
-            gapDIstance = 0.18f;
+            gapDistance = 0.18f;
         else if (currentXIndex > 20)
-            gapDIstance = 0.2f;
+            gapDistance = 0.2f;
         else if (currentXIndex > 10)
-            gapDIstance = 0.22f;
+            gapDistance = 0.22f;
         else
-            gapDIstance = 0.24f;
+            gapDistance = 0.24f;
 
-        spawnObject.GetComponent<PoleObject>().Tuning_SetGapDistance(gapDIstance);
+        spawnObject.GetComponent<PoleObject>().Tuning_SetGapDistance(gapDistance);
 
         m_currentSpawnTuningTypeCount++;
         if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count)

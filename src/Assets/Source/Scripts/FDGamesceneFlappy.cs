@@ -249,13 +249,13 @@ public class FDGamesceneFlappy : FDGamesceneInstance
         newPole.GetComponent<PoleObject>().Reset();
 
 
-        int randomColor = (int)(Mathf.FloorToInt(currentXIndex / 10f));
-        if(randomColor >= 2)
+        int colorIndex = (int)(Mathf.FloorToInt(currentXIndex / 10f));
+        if(colorIndex >= 2)
         {
-            randomColor = 2;
+            colorIndex = 2;
         }
 
-        newPole.GetComponent<PoleObject>().SetPipeColor(randomColor);
+        newPole.GetComponent<PoleObject>().SetPipeColor(colorIndex);
         m_poleColorRounder++;
 
 
@@ -455,9 +455,9 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 
         var currentScore = currentXIndex;
 
-        var intScore = Mathf.FloorToInt((currentXIndex - 1) / 5f);
+        var behaviorIndex = Mathf.FloorToInt((currentXIndex - 1) / 5f);
 
-        switch (intScore)
+        switch (behaviorIndex)
         {
             case 0:
                 newPole.GetComponent<PoleObject>().Behavior_GapFixed();
