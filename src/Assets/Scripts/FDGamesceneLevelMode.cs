@@ -326,7 +326,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
             yield return new WaitForSeconds(0.2f);
 
             for (int x = 0; x < 2; x++) {
-                Vector2 vec = (Vector2)Camera.main.ScreenToWorldPoint(Vector2.zero);
+                Vector2 vec = Camera.main.ScreenToWorldPoint(Vector2.zero);
                 ZSingleton<ZObjectMgr>.Instance.Spawn2D(m_FireworkObject.name, new Vector2(vec.x + Random.Range(95f, 230f), vec.y + Random.Range(150f, 250f)));
             }
 
@@ -499,7 +499,6 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
         int _type = m_listSpawnTuningType[m_currentSpawnTuningTypeCount % m_listSpawnTuningType.Count];
 
         int _subpole = Random.Range(0, 100) % 4;
-        int _currentpole = currentXIndex;
 
 
 
@@ -624,7 +623,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance {
             SpawnBlock();
 
         int _range = Mathf.Clamp(_levelPipes + 1, 0, 5);
-        for (int i = 0; i < (_range); i++) {
+        for (int i = 0; i < _range; i++) {
             CreatePipeOrTree();
         }
 

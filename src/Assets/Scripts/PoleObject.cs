@@ -337,21 +337,18 @@ public class PoleObject : MonoBehaviour {
         m_poleType = POLE_STATE.GAPFIXEDANIM;
     }
     public void MoveFixedAnimPole() {
-        GameObject poleObj = gameObject;
+        float initPosY = transform.position.y;
 
-        float initPosY = 0f;
-        initPosY = poleObj.transform.position.y;
-
-        if (poleObj.transform.position.y > 87f)
+        if (transform.position.y > 87f)
         {
-            poleObj.transform.position = new Vector3(poleObj.transform.position.x, poleObj.transform.position.y - 15f, poleObj.transform.position.z);
-            LeanTween.moveY(poleObj, initPosY, 0.7f);
+            transform.position = new Vector3(transform.position.x, transform.position.y - 15f, transform.position.z);
+            LeanTween.moveY(gameObject, initPosY, 0.7f);
 
         }
         else
         {
-            poleObj.transform.position = new Vector3(poleObj.transform.position.x, poleObj.transform.position.y + 15f, poleObj.transform.position.z);
-            LeanTween.moveY(poleObj, initPosY, 0.7f);
+            transform.position = new Vector3(transform.position.x, transform.position.y + 15f, transform.position.z);
+            LeanTween.moveY(gameObject, initPosY, 0.7f);
         }
         var _gameMode = GameScene.instance.GetMode();
         if (_gameMode == 0)
@@ -367,19 +364,16 @@ public class PoleObject : MonoBehaviour {
 	}
 	public void MovePole()
     {
-        GameObject poleObj = gameObject;
-
-		float initPosY = 0f;
 		float _movingY = Random.Range(1.8f, 2.6f);
 		_movingY = 2f;
-		initPosY = poleObj.transform.position.y;
-		if(poleObj.transform.position.y > 87f){
-			poleObj.transform.position = new Vector3(poleObj.transform.position.x, poleObj.transform.position.y - 50f, poleObj.transform.position.z);
-			LeanTween.moveY(poleObj, initPosY, _movingY).setLoopPingPong();
+		float initPosY = transform.position.y;
+		if(transform.position.y > 87f){
+			transform.position = new Vector3(transform.position.x, transform.position.y - 50f, transform.position.z);
+			LeanTween.moveY(gameObject, initPosY, _movingY).setLoopPingPong();
 
 		}else{
-			poleObj.transform.position = new Vector3 (poleObj.transform.position.x, poleObj.transform.position.y + 50f, poleObj.transform.position.z);
-			LeanTween.moveY (poleObj, initPosY, _movingY).setLoopPingPong();
+			transform.position = new Vector3 (transform.position.x, transform.position.y + 50f, transform.position.z);
+			LeanTween.moveY (gameObject, initPosY, _movingY).setLoopPingPong();
 		}
 		m_topPipeObject.transform.localPosition = m_topPipePosition + new Vector3(0,m_gapDistanceTuning + 0.015f,0);
 		m_bottomPipeObject.transform.localPosition = m_bottomPipePosition - new Vector3(0,m_gapDistanceTuning + 0.015f,0); 

@@ -74,8 +74,6 @@ public class ZUnlockManager : ZSingleton<ZUnlockManager>
 
 	void UnlockBirdAnim2 ()
 	{
-		int currentItem = m_itemId;
-
 		m_textPaninda.text = "UNLOCKED!";
 
 		LeanTween.scale(m_textPaninda.gameObject,new Vector3(0.7f,0.7f,0.7f),0.2f).setEase(LeanTweenType.easeInOutCubic).setLoopCount(2).setLoopPingPong();

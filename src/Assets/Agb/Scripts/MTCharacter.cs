@@ -412,7 +412,7 @@ public class MTCharacter : MonoBehaviour
             m_moveDirection = -1;
             ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
 
-            if (m_hasSpawned == false && m_currentMode == 1 && GameScene.instance.m_eState != GAME_STATE.RESULTS && GameScene.instance.m_eState != default(GAME_STATE))
+            if (m_hasSpawned == false && m_currentMode == 1 && GameScene.instance.m_eState != GAME_STATE.RESULTS && GameScene.instance.m_eState != GAME_STATE.IDLE)
                 m_hasSpawned = true;
 
             if (m_currentMode == 1)
@@ -431,7 +431,7 @@ public class MTCharacter : MonoBehaviour
             m_moveDirection = 1;
             ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioSwoosh);
 
-            if (m_hasSpawned == false && m_currentMode == 1 && GameScene.instance.m_eState != GAME_STATE.RESULTS && GameScene.instance.m_eState != default(GAME_STATE))
+            if (m_hasSpawned == false && m_currentMode == 1 && GameScene.instance.m_eState != GAME_STATE.RESULTS && GameScene.instance.m_eState != GAME_STATE.IDLE)
                 m_hasSpawned = true;
 
             if (m_currentMode == 1)

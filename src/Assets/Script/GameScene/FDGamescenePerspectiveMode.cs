@@ -433,9 +433,8 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
 
         int _randomSpawnTuningType = m_listSpawnTuningType[m_currentSpawnTuningTypeCount % m_listSpawnTuningType.Count];
         int _randomRange2 = UnityEngine.Random.Range(0, 100) % 4;
-        int currentOffset = currentXIndex;
 
-        int _behaviorIndex = Mathf.FloorToInt((currentOffset - 1) / 5f);
+        int _behaviorIndex = Mathf.FloorToInt((currentXIndex - 1) / 5f);
         _behaviorIndex = 0;
 
         switch (_behaviorIndex)

@@ -208,8 +208,6 @@ public class FDGamesceneFlappy : FDGamesceneInstance
     {
         SpawnPole();
 
-        int oddEven = GameScene.instance.GetScore() % 2;
-
         int listCameraIndex = Mathf.FloorToInt(GameScene.instance.GetScore() / 5f);
 
         if(listCameraIndex >= m_listCameraColors.Count -1)
@@ -249,7 +247,7 @@ public class FDGamesceneFlappy : FDGamesceneInstance
         newPole.GetComponent<PoleObject>().Reset();
 
 
-        int colorIndex = (int)(Mathf.FloorToInt(currentXIndex / 10f));
+        int colorIndex = Mathf.FloorToInt(currentXIndex / 10f);
         if(colorIndex >= 2)
         {
             colorIndex = 2;
@@ -453,8 +451,6 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 
         var randomNumber = UnityEngine.Random.Range(0, 100) % 4;
 
-        var currentScore = currentXIndex;
-
         var behaviorIndex = Mathf.FloorToInt((currentXIndex - 1) / 5f);
 
         switch (behaviorIndex)
@@ -657,7 +653,7 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 
         SpawnLevel();
 
-        base.transform.localEulerAngles = Vector3.zero;
+        transform.localEulerAngles = Vector3.zero;
 
 
         m_eState = CHAR_STATE.IDLE;
