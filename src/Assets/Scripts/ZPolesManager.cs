@@ -154,19 +154,15 @@ public class ZPolesManager : MonoBehaviour
 			m_objectGround.transform.localPosition = new Vector3(1.3f,-5.2f,0);
 		}
 
+		LeanTween.cancel(m_objectTop);
+		LeanTween.cancel(m_objectBottom);
+
 		if(currentLevel % 2 == 1)
 		{
 			m_objectTop.transform.localPosition = m_objectTop.transform.localPosition + new Vector3(0,0.08f,0);
 			m_objectBottom.transform.localPosition = m_objectBottom.transform.localPosition + new Vector3(0,-0.08f,0);
-			LeanTween.cancel(m_objectTop);
-			LeanTween.cancel(m_objectBottom);
 			LeanTween.moveLocalY(m_objectTop.gameObject, -0.8f, 0.5f).setLoopPingPong();
 			LeanTween.moveLocalY(m_objectBottom.gameObject, 0.8f, 0.5f).setLoopPingPong();
-		}
-		else
-		{
-			LeanTween.cancel(m_objectTop);
-			LeanTween.cancel(m_objectBottom);
 		}
 
 		foreach(ZMover theMover in m_listCityBack)
